@@ -45,15 +45,15 @@ public class RalnozoIntro : MonoBehaviour {
         SpriteRenderer sr = GetComponent<Renderer>() as SpriteRenderer;
         int index = timer / 2;
 
-        if (index == 62) {
+        if (index == 62 && timer % 2 == 0) {
             SoundManager.instance.playSound(SoundManager.instance.dogStretchAudioClip, 0.1f);
         }
 
-        if (index == 91) {
+        if (index == 91 && timer % 2 == 0) {
             SoundManager.instance.playSound(SoundManager.instance.grabAudioClip, 0.3f);
         }
 
-        if (index == 96) {
+        if (index == 96 && timer % 2 == 0) {
             SoundManager.instance.playSound(SoundManager.instance.ralnozoSoundAudioClip);
         }
 
