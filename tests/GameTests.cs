@@ -19,6 +19,7 @@ public class GameTests {
         prefsFile = Path.GetTempFileName();
         File.WriteAllText(prefsFile, prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
+        output.GetStringBuilder().Clear();
         Console.SetOut(output);
         Host.Run(args);
         return output.ToString();
@@ -136,7 +137,7 @@ public class GameTests {
         Assert.Contains("number1 active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 11", printed);
         Assert.Contains("levelNumber active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 3", printed);
 
-        printed = Then("click:closeButton", "2");
+        Then("click:closeButton", "2");
         Assert.Equal(1, Time.timeScale);
         Assert.False(GameController.instance.ui.levelSelect.gameObject.activeSelf);
 
