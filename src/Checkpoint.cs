@@ -11,6 +11,7 @@ public class Checkpoint : MonoBehaviour {
     public SimpleButton closeButton;
     public TextComponent gemCost;
     private float gemCostPosY;
+    private float gemCostStartPosY;
 
     private int cost;
 
@@ -20,6 +21,7 @@ public class Checkpoint : MonoBehaviour {
         transform.localPosition = new Vector3(0, 16, 0);
         gameObject.SetActive(false);
         gemCostPosY = gemCost.transform.localPosition.y;
+        gemCostStartPosY = gemCostPosY;
     }
 
     void Update() {
@@ -101,7 +103,7 @@ public class Checkpoint : MonoBehaviour {
             gemCost.setValue(cost);
 
             payButton.transform.localPosition = new Vector3(payButton.transform.localPosition.x, -26, payButton.transform.localPosition.z);
-            gemCost.transform.localPosition = new Vector3(gemCost.transform.localPosition.x, gemCost.transform.localPosition.y + 22, gemCost.transform.localPosition.z);
+            gemCost.transform.localPosition = new Vector3(gemCost.transform.localPosition.x, gemCostStartPosY + 22, gemCost.transform.localPosition.z);
 
             watchAdGreyButton.SetActive(false);
             watchAdButton.gameObject.SetActive(false);

@@ -203,7 +203,11 @@ public class LevelSelect : MonoBehaviour {
     }
 
     public static int getLastLevelForCheckpoint(int cp) {
-        // The range ends one before the next checkpoint's first level.
+        // The range ends one before the next checkpoint's first level; the last checkpoint's runs
+        // to the last level.
+        if (getCheckpointDisplayNumber(GameController.instance.checkpoints.Length) - 1 <= cp + 1) {
+            return GameController.instance.checkpoints.Length - 1;
+        }
         return (getFirstLevelForCheckpoint(cp + 1) - 1);
     }
 

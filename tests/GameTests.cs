@@ -103,7 +103,7 @@ public class GameTests {
 
     [Fact]
     public void CheckpointDialogSellsTheLockedCheckpointForEightyPercent() {
-        Play("last cp\t1\ntotal gems\t30\n", "Game", "2", "click:dogHousePad", "2", "show:UI/checkpoint/gemCost");
+        Play("last cp\t1\ntotal gems\t30\n", "Game", "2", "click:dogHousePad", "2", "click:closeButton", "2", "click:dogHousePad", "2", "show:UI/checkpoint/gemCost");
         string printed = Then("click:payButton", "2", "show:UI/gemCount");
 
         Assert.Contains("show UI/checkpoint/gemCost active True position (0, 22, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 20", printed);
@@ -132,10 +132,11 @@ public class GameTests {
         Assert.Contains("show UI/levelSelect/number1 active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 3", printed);
         Assert.Contains("show UI/levelSelect/number2 active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 8", printed);
 
-        printed = Then("click:leftButton", "show:levelNumber", "show:number1", "click:rightButton", "click:rightButton", "show:levelNumber");
+        printed = Then("click:leftButton", "show:levelNumber", "show:number1", "click:rightButton", "click:rightButton", "show:levelNumber", "show:number2");
         Assert.Contains("levelNumber active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 1", printed);
         Assert.Contains("number1 active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 11", printed);
         Assert.Contains("levelNumber active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 3", printed);
+        Assert.Contains("number2 active True position (0, 0, 0) scale (1, 1, 1) sprite none color RGBA(1, 1, 1, 1) text 35", printed);
 
         Then("click:closeButton", "2");
         Assert.Equal(1, Time.timeScale);
