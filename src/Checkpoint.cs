@@ -98,8 +98,7 @@ public class Checkpoint : MonoBehaviour {
             cost = GameController.instance.levelParameters[GameController.currentLevelIndex].cost;
             // The price is 80% of the level's cost, truncated toward zero: a cost of 25 becomes
             // 20.
-            float newVal = cost * 80f / 100;
-            cost = (int) (newVal);
+            cost = (int) (cost * 80f / 100);
             gemCost.setValue(cost);
 
             payButton.transform.localPosition = new Vector3(payButton.transform.localPosition.x, -26, payButton.transform.localPosition.z);
