@@ -82,8 +82,7 @@ public class RalnozoIntro : MonoBehaviour {
         }
 
         if (Input.GetMouseButtonDown(0)) {
-            Application.ExternalCall("openExternalURL", new object[] { "http://www.ralnozo.example" });
-            return;
+            Application.ExternalCall("openExternalURL", "http://www.ralnozo.example");
         }
     }
 }
