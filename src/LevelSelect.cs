@@ -187,19 +187,19 @@ public class LevelSelect : MonoBehaviour {
     /// </summary>
     public static int getFirstLevelForCheckpoint(int cp) {
         int i = 0;
-        int displayLevel = 0;
+        int level = 0;
 
         while (i <= cp) {
-            if (GameController.instance.checkpoints[displayLevel] > LevelCheckPoints.LOCKED) {
+            if (GameController.instance.checkpoints[level] > LevelCheckPoints.LOCKED) {
                 i++;
             }
-            displayLevel++;
-            if (displayLevel > GameController.instance.checkpoints.Length - 1) {
-                return displayLevel - 1;
+            level++;
+            if (level > GameController.instance.checkpoints.Length - 1) {
+                return level - 1;
             }
         }
 
-        return displayLevel - 1;
+        return level - 1;
     }
 
     public static int getLastLevelForCheckpoint(int cp) {
